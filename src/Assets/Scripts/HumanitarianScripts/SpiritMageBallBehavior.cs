@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class SpiritMageBallBehavior : MonoBehaviour
+{
+
+
+    public WeaponStats weaponStats;
+    public float range;
+
+    public float damage;
+    public GameObject shooter;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        range = weaponStats.range;
+        damage = weaponStats.damage;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        range -= (1) * Time.deltaTime;
+        if (range < 0)
+        {
+            Destroy(gameObject);
+        }
+
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.tag == "PlayerHitbox")
+        {
+            
+            PlayerStats.playerStats.DealDamage(damage, shooter);
+            Destroy(gameObject);
+
+        }
+    }
+
+}

@@ -1,0 +1,5 @@
+public enum Characters
+{
+    PISTOL,
+    KNIFE
+}

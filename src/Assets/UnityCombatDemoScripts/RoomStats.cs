@@ -142,7 +142,7 @@ public class RoomStats : MonoBehaviour
         {
             if (rooms[i].nodeState == Room.state.DEAD)
             {
-                Destroy(rooms[i].gameObject);
+                DestroyImmediate(rooms[i].gameObject);
                 rooms.RemoveAt(i);
                 i--;
             }

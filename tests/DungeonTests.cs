@@ -133,6 +133,7 @@ public class DungeonTests
     public void ADoorLeadsToTheNextRoomWhoseWavesComeOneAfterAnotherAndWhichStaysCleared()
     {
         Room target = null;
+        int banked = -1, floor = 0;
         List<string> waves = new List<string>();
         IEnumerable<string> Session()
         {
@@ -158,7 +159,14 @@ public class DungeonTests
             yield return "frames 5";
             yield return "screen";
             int back = Stats.getOpposite(path.Last());
-            foreach (string line in Through(back).Concat(Through(path.Last())).Append("screen"))
+            floor = Object.FindObjectsOfType(typeof(CurrencyPickup)).Cast<CurrencyPickup>().Where(c => c.currObj == CurrencyPickup.pickUpObject.COIN).Sum(c => c.pickupGain);
+            banked = PlayerStats.playerStats.coins + floor;
+            foreach (string line in Through(back))
+            {
+                yield return line;
+            }
+            banked -= PlayerStats.playerStats.coins;
+            foreach (string line in Through(path.Last()).Append("screen"))
             {
                 yield return line;
             }
@@ -177,6 +185,9 @@ public class DungeonTests
         Assert.DoesNotContain("[Enemy]", screens[3]);
         Assert.DoesNotContain("sprite doorClosed", screens[3]);
         Assert.Equal(Room.comp.COMPLETED, target.completion);
+        Assert.True(floor > 0);
+        Assert.Equal(0, banked);
+        Assert.DoesNotContain("object coin", screens[3]);
     }
 
     [Fact]

@@ -243,7 +243,8 @@ public static class Level
         static GameObject Bullet(string name, string tag)
         {
             GameObject g = Thing(name, 0.15f, tag);
-            Add<Rigidbody2D>(g);
+            // Light, as the repellent aura's push (AddForce of 0.05 per unit) needs to blow them back.
+            Add<Rigidbody2D>(g, r => r.mass = 0.0001f);
             return g;
         }
 

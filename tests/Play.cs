@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -6,7 +8,9 @@ using Xunit;
 // Runs the start on typed commands, as a player would, and returns what it printed.
 static class Play
 {
-    public static string Run(string commands, int seed = 1) => Run(new StringReader(commands), seed);
+    // A line `arrange WHAT` runs arrange(WHAT) between frames (the scripts' public calls, or reading
+    // what the screen shows); the commands that it returns, if any, are typed next.
+    public static string Run(string commands, int seed = 1, Func<string, string> arrange = null) => Run(new Typed(Lines(commands, arrange)), seed);
 
     public static string Run(TextReader commands, int seed = 1)
     {
@@ -14,6 +18,22 @@ static class Play
         Program.Run(commands, output, seed);
         Assert.DoesNotContain("Exception", output.ToString());
         return output.ToString();
+    }
+
+    static IEnumerable<string> Lines(string commands, Func<string, string> arrange)
+    {
+        foreach (string line in commands.Split('\n', StringSplitOptions.RemoveEmptyEntries))
+        {
+            if (!line.StartsWith("arrange "))
+            {
+                yield return line;
+                continue;
+            }
+            foreach (string next in Lines(arrange(line.Substring(8)) ?? "", arrange))
+            {
+                yield return next;
+            }
+        }
     }
 
     // The text after the last `screen` command.
@@ -24,9 +44,9 @@ static class Play
 // at the game between them (and arrange it through the scripts' public calls).
 class Typed : TextReader
 {
-    readonly System.Collections.Generic.IEnumerator<string> lines;
+    readonly IEnumerator<string> lines;
 
-    public Typed(System.Collections.Generic.IEnumerable<string> lines)
+    public Typed(IEnumerable<string> lines)
     {
         this.lines = lines.GetEnumerator();
     }

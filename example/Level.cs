@@ -98,7 +98,7 @@ public static class Level
         stats.coinText = Text("coinText", o);
         stats.batteryText = Text("batteryText", o);
         stats.bossBar = Ui("bossBar", o, false);
-        stats.bossHealthSlider = Add<Slider>(Ui("bossHealthSlider", stats.bossBar.transform));
+        stats.bossHealthSlider = Add<Slider>(Ui("bossHealthSlider", stats.bossBar.transform), s => s.value = 1);
         GameObject ammoTab = Ui("ammoTab", o);
         stats.activeAmmoText = Text("activeAmmoText", ammoTab.transform);
         stats.maxAmmoText = Text("maxAmmoText", ammoTab.transform);

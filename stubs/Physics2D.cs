@@ -1,6 +1,7 @@
 // Stand-in for Unity: plain 2D physics. Bodies move by their velocity each fixed step; a solid
-// contact undoes the step on that axis; overlaps send the trigger and collision messages; rays and
-// circle queries look at the colliders' world shapes (a box by its bounding box). No gravity.
+// contact undoes the step on that axis (shapes that already overlap may part, not go deeper);
+// overlaps send the trigger and collision messages; rays and circle queries look at the
+// colliders' world shapes (a box by its bounding box). No gravity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -167,6 +168,15 @@ namespace UnityEngine
             return minA.x < maxB.x && minB.x < maxA.x && minA.y < maxB.y && minB.y < maxA.y;
         }
 
+        // How far two shapes' bounding boxes overlap along an axis (right or up).
+        static float Depth(Collider2D a, Collider2D b, Vector2 axis)
+        {
+            (Vector2 minA, Vector2 maxA) = a.Bounds();
+            (Vector2 minB, Vector2 maxB) = b.Bounds();
+            return axis.x != 0 ? Mathf.Min(maxA.x, maxB.x) - Mathf.Max(minA.x, minB.x)
+                : Mathf.Min(maxA.y, maxB.y) - Mathf.Max(minA.y, minB.y);
+        }
+
         static bool CircleBox(CircleCollider2D circle, (Vector2 min, Vector2 max) box)
         {
             Vector2 c = circle.Centre;
@@ -193,9 +203,11 @@ namespace UnityEngine
                         continue;
                     }
                     List<Collider2D> solid = colliders.Where(o => !o.isTrigger && own.Any(c => Interact(c, o, rb, bodies[o]))).ToList();
-                    List<Collider2D> already = solid.Where(o => own.Any(c => Overlap(c, o))).ToList();
+                    List<(Collider2D c, Collider2D o, float depth)> already = (from o in solid from c in own
+                        where Interact(c, o, rb, bodies[o]) && Overlap(c, o) select (c, o, Depth(c, o, axis))).ToList();
                     rb.position += axis * along;
-                    List<Collider2D> blockers = solid.Except(already).Where(o => own.Any(c => Interact(c, o, rb, bodies[o]) && Overlap(c, o))).ToList();
+                    List<Collider2D> blockers = solid.Where(o => own.Any(c => Interact(c, o, rb, bodies[o]) && Overlap(c, o)
+                        && !already.Any(p => p.c == c && p.o == o && Depth(c, o, axis) <= p.depth + 1e-4f))).ToList();
                     if (blockers.Count > 0)
                     {
                         rb.position -= axis * along;

@@ -13,6 +13,8 @@ public class EnemyBulletBehavior : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        range = weaponStats.range;
+        damage = weaponStats.damage;
     }
 
     // Update is called once per frame

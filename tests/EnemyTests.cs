@@ -1,0 +1,86 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+using static FightTests;
+
+// Job 8: the enemies. With seed 1 the room above the start holds a grunt, a shotgunner and a mage,
+// then a bouncy, an electric and a spawner bringing a grunt (layoutTwoWaves).
+public class EnemyTests
+{
+    const string UpRun = "click StartGame\nclick startPistol\nframes 160\nhold W\nframes 160\nrelease W\n";
+
+    [Fact]
+    public void EnemiesWanderAndShootAimedSpreadAndChargedShots()
+    {
+        string[] s = Play.Run(UpRun + Times(12, "frames 10\nscreen\n")).Split("> screen");
+        string mage = Regex.Match(s[1], "object mage .*").Value, grunt = Regex.Match(s[1], "object grunt .*").Value;
+        Assert.DoesNotContain(mage, s[12]);
+        Assert.DoesNotContain(grunt, s[12]);
+        Assert.Contains("object Scope [Scope] at (-0.75, 5.71) screen (999, 1696) line (-1.14, 5.68, -1.00) to (-0.06, -5.22, -1.00)", s[3]);
+        Assert.Contains("sound Twang", s[5]);
+        Assert.DoesNotContain("Scope", s[6]);
+        Assert.Single(Regex.Matches(s[6], "object mageBall"));
+        Assert.Single(Regex.Matches(s[6], "object enemyBullet"));
+        Assert.Equal(6, Regex.Matches(s[11], "object enemyBullet").Count);
+    }
+
+    [Fact]
+    public void AWaveEndsOnItsLastKillAndItsSpawnerBringsAGruntAfterItsDelay()
+    {
+        string output = Play.Run(UpRun + "#kill grunt\n#kill shotgunner\nframes 1\nscreen\n#kill mage\nframes 1\nscreen\nframes 95\nscreen\nframes 10\nscreen\n#kill\nframes 2\nscreen\n", 1, Act);
+        string[] s = output.Split("> screen");
+        Assert.Contains("object mage", s[1]);
+        Assert.DoesNotContain("object bouncy", s[1]);
+        Assert.Contains("object bouncy", s[2]);
+        Assert.Contains("object electric", s[2]);
+        Assert.DoesNotContain("object grunt", s[3]);
+        Assert.Contains("object grunt(Clone) [Enemy]", s[4]);
+        Assert.Contains("sprite doorClosed", s[4]);
+        Assert.Contains("sprite doorOpen", s[5]);
+    }
+
+    [Fact]
+    public void ABouncyPoisonsAndAnElectricShocksOnTouch()
+    {
+        string output = Play.Run(PistolRun + "#kill grunt\n" + Times(20, "#chase bouncy\nframes 5\n") + "screen\n#kill bouncy\n" + Times(60, "#chase electric\nframes 5\n") + "screen\n", 1, Act);
+        string[] s = output.Split("> screen");
+        Assert.Equal(2, Regex.Matches(s[0], "sound Ouch").Count);
+        Assert.Contains("text healthText at (0, 0): 92/100", s[1]);
+        Assert.Contains("text healthText at (0, 0): 62/100", s[2]);
+    }
+
+    [Fact]
+    public void TheMonkeyBossJumpsShakesTheCameraFillsItsBarAndSpawnsMinionsAndTheNextLevelsEnemiesAreStronger()
+    {
+        string output = Play.Run("click StartGame\nclick startKnife\nframes 160\nhold A\nframes 150\n#kill\nframes 300\n#kill\nframes 300\n#kill\nframes 2\nrelease A\nscreen\n"
+            + "frames 166\nscreen\nframes 10\nscreen\n" + Times(40, "#chase monkey\n#aim monkey\nframes 6\nmouse 960 0\nframes 3\n") + "#chase\nscreen\n#kill\nframes 50\nscreen\n"
+            + Times(60, "#chase portal(Clone)\nframes 5\n") + "#chase\nscreen\nframes 150\n#enter\nframes 100\nscreen\n", 48, Act);
+        string[] s = output.Split("> screen");
+        Assert.Contains("sound Roar", s[0]);
+        Assert.Contains("panel bossBar", s[1]);
+        Assert.Contains("slider bossHealthSlider: 1", s[1]);
+        Assert.Contains("object monkey [Enemy] at (0, 5)", s[1]);
+        Assert.DoesNotContain("object monkey [Enemy] at (0, 5)", s[2]);
+        Assert.Contains("object bouncy(Clone) [Enemy]", s[2]);
+        Assert.DoesNotContain("camera Main Camera at (1.11, -1.67)", s[2]);
+        Assert.Contains("camera Main Camera at (1.11, -1.67)", s[3]);
+        Assert.Contains("sound Stab", s[3]);
+        Assert.Contains("slider bossHealthSlider: 0.55", s[4]);
+        Assert.Contains("object portal(Clone)", s[5]);
+        Assert.DoesNotContain("bossBar", s[5]);
+        Assert.Contains("scene 3", s[6]);
+        Assert.All(Object.FindObjectsOfType(typeof(EntityStats)).Cast<EntityStats>(), e => Assert.Equal(45, e.maxHealth));
+        Assert.All(Object.FindObjectsOfType(typeof(EnemyBulletBehavior)).Cast<EnemyBulletBehavior>(), b => Assert.Equal(15, b.damage));
+        Assert.NotEmpty(Object.FindObjectsOfType(typeof(EnemyBulletBehavior)));
+    }
+
+    [Fact]
+    public void AnEnemyOutsideTheRoomIsRemovedAtItsNextCheck()
+    {
+        string[] s = Play.Run(UpRun + "#away mage\nframes 470\nscreen\nframes 30\nscreen\n", 1, Act).Split("> screen");
+        Assert.Contains("object mage [Enemy] at (48.58, ", s[1]);
+        Assert.DoesNotContain("object mage", s[2]);
+        Assert.Contains("object grunt", s[2]);
+    }
+}

@@ -27,7 +27,7 @@ public class LevelMenuTests
     public void PauseMenuRestartsTheRunAndGoesBackToTheMainMenu()
     {
         string output = Play.Run("click StartGame\nclick startKnife\nframes 60\narrange batteries 5\npress Escape\nscreen\n"
-            + "click restart\nframes 60\nscreen\npress Escape\nclick mainMenu\nframes 1\nscreen\n", 6, UpgradeTests.Arrange);
+            + "click restart\nframes 60\nscreen\npress Escape\nclick mainMenu\nframes 1\nscreen\n", 6);
         string[] screens = output.Split("> screen");
         Assert.Contains("timeScale 0", screens[1]);
         Assert.Contains("panel pauseMenu", screens[1]);

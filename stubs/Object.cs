@@ -144,8 +144,6 @@ namespace UnityEngine
 
         internal bool IsLive => !destroyed && !transform.root.gameObject.prefab;
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => activeFlag;
 
         public bool activeInHierarchy => activeFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

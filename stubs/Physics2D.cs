@@ -84,7 +84,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit2D
@@ -111,27 +110,16 @@ namespace UnityEngine
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+        public static void IgnoreCollision(Collider2D a, Collider2D b)
         {
-            if (ignore)
-            {
-                ignored.Add((a, b));
-                ignored.Add((b, a));
-            }
-            else
-            {
-                ignored.Remove((a, b));
-                ignored.Remove((b, a));
-            }
+            ignored.Add((a, b));
+            ignored.Add((b, a));
         }
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            if (ignore)
-            {
-                ignoredLayers.Add((layer1, layer2));
-                ignoredLayers.Add((layer2, layer1));
-            }
+            ignoredLayers.Add((layer1, layer2));
+            ignoredLayers.Add((layer2, layer1));
         }
 
         internal static void Reset()

@@ -44,6 +44,11 @@ public static class Program
     static void Execute(string[] words)
     {
         string rest = string.Join(" ", words.Skip(1));
+        if (words[0] is "click" or "hover" or "leave" or "slide")
+        {
+            // As Unity's EventSystem, a pointer event reaches only objects whose Start has run.
+            Engine.RunStarts();
+        }
         switch (words[0])
         {
             case "frames" when words.Length == 2 && int.TryParse(words[1], out int count):
@@ -87,7 +92,8 @@ public static class Program
         output.WriteLine("unknown: " + string.Join(" ", words));
     }
 
-    static bool Key(string name, out KeyCode key) => Enum.TryParse(name, true, out key) && key != KeyCode.None;
+    static bool Key(string name, out KeyCode key) => Enum.TryParse(name, true, out key) && key != KeyCode.None
+        && Enum.GetNames<KeyCode>().Contains(name, StringComparer.OrdinalIgnoreCase);
 
     static T Active<T>(string name) where T : Component
     {
@@ -109,7 +115,7 @@ public static class Program
                 output.WriteLine(g.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI text ? "text " + g.name + place + ": " + text.text.Replace("\n", " | ")
                     : g.GetComponent<Slider>() is Slider slider ? "slider " + g.name + ": " + Number(slider.value)
                     : g.GetComponent<Button>() != null ? "button " + g.name
-                    : g.GetComponent<Image>() is Image image ? "image " + g.name + (image.sprite == null ? "" : ": " + image.sprite.name)
+                    : g.GetComponent<Image>() is Image image ? "image " + g.name + place + (image.sprite == null ? "" : ": " + image.sprite.name)
                     : "panel " + g.name + place);
                 continue;
             }

@@ -7,7 +7,7 @@ public class LevelMenuTests
     {
         string output = Play.Run("click StartGame\nclick startPistol\nframes 30\npress E\npress Escape\nscreen\n"
             + "frames 30\nhold D\nframes 5\npress E\nscreen\nframes 5\npress Escape\nscreen\n"
-            + "click openSettings\nslide volumeSlider 0.5\nclick closeSettings\npress Escape\nframes 2\npress E\npress E\nscreen\n", 6);
+            + "click openSettings\nslide volumeSlider 0\nclick closeSettings\npress Escape\nframes 2\npress E\npress E\nscreen\n", 6);
         string[] screens = output.Split("> screen");
         Assert.Contains("timeScale 1", screens[1]);
         Assert.DoesNotContain("Menu", screens[1]);
@@ -17,7 +17,7 @@ public class LevelMenuTests
         Assert.Contains("timeScale 0", screens[3]);
         Assert.Contains("panel pauseMenu", screens[3]);
         Assert.DoesNotContain("upgradeMenu", screens[3]);
-        Assert.Contains("sound Walk volume 0.2", screens[3]);
+        Assert.Contains("sound Walk volume 0\n", screens[3]);
         Assert.Contains("timeScale 1", screens[4]);
         Assert.DoesNotContain("Menu", screens[4]);
         Assert.DoesNotContain("settingsPanel", screens[4]);

@@ -41,7 +41,7 @@ static class Play
     // What a player types on what the screen shows: "aim [NAME]" points at it (or the nearest enemy),
     // "chase [NAME]" walks to it (or stops), "enter" into a room beside the start. The others arrange a
     // state through the scripts' public calls: "batteries N", "coins N", "hurt N", "hit N", "kill [NAME]",
-    // "poison" (as a bouncy poisons), "away NAME" (out of the room).
+    // "poison" (as a bouncy poisons), "away NAME" (out of the room), "health N" (of each enemy, to outlast stabs).
     public static string Act(string what)
     {
         string[] words = what.Split(' ');
@@ -83,6 +83,12 @@ static class Play
                 poison.length = 2;
                 poison.tickDelay = 0.5f;
                 poison.strength = 3;
+                break;
+            case "health":
+                foreach (EntityStats e in UnityEngine.Object.FindObjectsOfType(typeof(EntityStats)).Cast<EntityStats>())
+                {
+                    e.health = float.Parse(words[1]);
+                }
                 break;
             case "away":
                 target.transform.position = new Vector3(50, 0);

@@ -16,23 +16,25 @@ public class UpgradeTests
     [Fact]
     public void AClickBuysTheNextUpgradeWhenTheBatteriesCoverItAndAHoverShowsItsDescription()
     {
-        string output = Play.Run(Pistol + "press E\nframes 1\nclick WEAPON\nscreen\narrange batteries 4\n"
+        string output = Play.Run(Pistol + "press E\nhover WEAPON1\nclick WEAPON\nscreen\narrange batteries 4\n"
             + "click WEAPON\nclick BOOTS\nclick ARMOR\nclick WEAPON\nhover WEAPON2\nscreen\nleave WEAPON2\nclick upgrade\nclick upgrade\nscreen\n", 6);
         string[] screens = output.Split("> screen");
         Assert.Contains("text batteryText at (0, 0): 0", screens[1]);
-        Assert.Contains("image WEAPON1: emptyNode", screens[1]);
+        Assert.Contains("image WEAPON1 at (0, 0): emptyNode", screens[1]);
+        Assert.Contains("text descriptionText at (0, 0): Damage Up! |  | Add 5 Damage! |  | Batteries: 1", screens[1]);
         Assert.Contains("text batteryText at (0, 0): 1", screens[2]);
-        Assert.Contains("image WEAPON1: filledNode", screens[2]);
-        Assert.Contains("image WEAPON2: emptyNode", screens[2]);
-        Assert.Contains("image BOOTS1: filledNode", screens[2]);
-        Assert.Contains("image ARMOR1: filledNode", screens[2]);
+        Assert.Contains("image WEAPON1 at (0, 0): filledNode", screens[2]);
+        Assert.Contains("image WEAPON2 at (0, 0): emptyNode", screens[2]);
+        Assert.Contains("image BOOTS1 at (0, 0): filledNode", screens[2]);
+        Assert.Contains("image ARMOR1 at (0, 0): filledNode", screens[2]);
         Assert.Contains("text damageStatText at (0, 0): 15", screens[2]);
         Assert.Contains("text speedStatText at (0, 0): 3.5", screens[2]);
         Assert.Contains("text healthText at (0, 0): 120/120", screens[2]);
         Assert.Contains("text descriptionText at (0, 0): Damage Up! |  | Add 10 Damage! |  | Batteries: 2", screens[2]);
         Assert.DoesNotContain("descriptionPanel", screens[3]);
-        Assert.Contains("image barNode1: filledNode", screens[3]);
-        Assert.Contains("image barNode2: emptyNode", screens[3]);
+        Assert.Contains("image barNode1 at (0, 0): filledNode", screens[3]);
+        Assert.Contains("image barNode2 at (0, 0): emptyNode", screens[3]);
+        Assert.Contains("text batteryText at (0, 0): 0", screens[3]);
         Assert.Equal(0, PlayerStats.playerStats.batteries);
     }
 
@@ -56,13 +58,13 @@ public class UpgradeTests
     [Fact]
     public void KnifeWeaponTreeLengthensThePoisonBladeThatEatsEnemyBullets()
     {
-        bool poisoned = false;
+        int poisons = 0;
         string sweep = "mouse 0 0\nframes 1\nmouse 960 0\nframes 1\nmouse 1920 0\nframes 1\nmouse 1920 540\nframes 1\n"
             + "mouse 1920 1080\nframes 1\nmouse 960 1080\nframes 1\nmouse 0 1080\nframes 1\nmouse 0 540\nframes 1\narrange look\nscreen\n";
         string output = Play.Run(Knife + "screen\npress E\nframes 1\narrange batteries 22\n" + Play.Times(7, "click WEAPON\n") + "hover BOOTS3\nscreen\nhover ARMOR3\nscreen\nhover WEAPON2\nscreen\n"
-            + "leave WEAPON2\npress E\nhold A\nframes 148\nrelease A\n" + Play.Times(30, sweep), 6, what =>
+            + "leave WEAPON2\npress E\nhold A\nframes 148\nrelease A\narrange health 100\n" + Play.Times(30, sweep), 6, what =>
             {
-                poisoned |= Object.FindObjectOfType(typeof(Poison)) != null;
+                poisons = Object.FindObjectsOfType(typeof(Poison)).Cast<Poison>().GroupBy(p => p.gameObject).Select(g => g.Count()).Append(poisons).Max();
                 return Play.Act(what);
             });
         string[] screens = output.Split("> screen");
@@ -73,7 +75,7 @@ public class UpgradeTests
         Assert.Contains("text descriptionText at (0, 0): Length Up! |  | Longer Sword! |  | Batteries: 2", screens[4]);
         Assert.Contains("text damageStatText at (0, 0): 30", screens[4]);
         Assert.Contains("sound Stab", output);
-        Assert.True(poisoned);
+        Assert.Equal(1, poisons);
         Assert.Contains(screens.Skip(5), s => s.Contains("object enemyBullet"));
         Assert.DoesNotContain("sound Ouch", output);
         Assert.Contains("text healthText at (0, 0): 100/100", screens.Last());
@@ -86,7 +88,7 @@ public class UpgradeTests
             + "hold A\nframes 148\nrelease A\narrange aim\nframes 1\narrange aim\npress Mouse0\nframes 100\nscreen\npress E\nscreen\n", 6);
         string[] screens = output.Split("> screen");
         Assert.Contains("text batteryText at (0, 0): 3", screens[1]);
-        Assert.Contains("image WEAPON10: filledNode", screens[1]);
+        Assert.Contains("image WEAPON10 at (0, 0): filledNode", screens[1]);
         Assert.Contains("text damageStatText at (0, 0): 25", screens[1]);
         Assert.Contains("text reloadStatText at (0, 0): 0.5", screens[1]);
         Assert.Contains("text fireRateText at (0, 0): 0", screens[1]);

@@ -171,9 +171,9 @@ public class KnifePoisonUpgrade : MonoBehaviour
     {
         if (hit != null)
         {
-            if (hit.GetComponent<Poison>() != null)
+            if (hit.transform.parent.GetComponent<Poison>() != null)
             {
-                Destroy(hit.GetComponent<Poison>());
+                Destroy(hit.transform.parent.GetComponent<Poison>());
             }
             Poison poison = hit.transform.parent.gameObject.AddComponent<Poison>();
             poison.length = 5;

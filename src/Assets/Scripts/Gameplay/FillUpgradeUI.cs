@@ -23,7 +23,7 @@ public class FillUpgradeUI : MonoBehaviour
         print(statLevel);
         if (PlayerStats.playerStats.batteries > 0)
         {
-            PlayerStats.playerStats.batteries--;
+            PlayerStats.playerStats.gainBatteries(-1);
             statLevel++;
             updateUpgradeNodes(statLevel);
             

@@ -54,7 +54,7 @@ public class EnemyTests
     public void TheMonkeyBossJumpsShakesTheCameraFillsItsBarAndSpawnsMinionsAndTheNextLevelsEnemiesAreStronger()
     {
         string output = Play.Run("click StartGame\nclick startKnife\nframes 160\nhold A\nframes 150\narrange kill\nframes 300\narrange kill\nframes 300\narrange kill\nframes 2\nrelease A\nscreen\n"
-            + "frames 166\nscreen\nframes 10\nscreen\n" + Play.Times(40, "arrange chase monkey\narrange aim monkey\nframes 6\nmouse 960 0\nframes 3\n") + "arrange chase\nscreen\narrange kill\nframes 50\nscreen\n"
+            + "frames 90\nscreen\nframes 86\nscreen\n" + Play.Times(40, "arrange chase monkey\narrange aim monkey\nframes 6\nmouse 960 0\nframes 3\n") + "arrange chase\nscreen\narrange kill\nframes 50\nscreen\n"
             + Play.Times(60, "arrange chase portal(Clone)\nframes 5\n") + "arrange chase\nscreen\nframes 150\narrange enter\nframes 100\nscreen\n", 48);
         string[] s = output.Split("> screen");
         Assert.Contains("sound Roar", s[0]);
@@ -62,16 +62,16 @@ public class EnemyTests
         Assert.Contains("slider bossHealthSlider: 1", s[1]);
         Assert.Contains("object monkey [Enemy] at (0, 5)", s[1]);
         Assert.DoesNotContain("object monkey [Enemy] at (0, 5)", s[2]);
-        Assert.Contains("object bouncy(Clone) [Enemy]", s[2]);
         Assert.DoesNotContain("camera Main Camera at (1.11, -1.67)", s[2]);
         Assert.Contains("camera Main Camera at (1.11, -1.67)", s[3]);
+        Assert.Contains("object bouncy(Clone) [Enemy]", s[3]);
         Assert.Contains("sound Stab", s[3]);
         Assert.Contains("slider bossHealthSlider: 0.55", s[4]);
         Assert.Contains("object portal(Clone)", s[5]);
         Assert.DoesNotContain("bossBar", s[5]);
         Assert.Contains("scene 3", s[6]);
-        Assert.All(Object.FindObjectsOfType(typeof(EntityStats)).Cast<EntityStats>(), e => Assert.Equal(45, e.maxHealth));
-        Assert.All(Object.FindObjectsOfType(typeof(EnemyBulletBehavior)).Cast<EnemyBulletBehavior>(), b => Assert.Equal(15, b.damage));
+        Assert.All(Object.FindObjectsOfType(typeof(EntityStats)).Cast<EntityStats>(), e => Assert.Equal(e.name.StartsWith("shotgunner") ? 60 : 45, e.maxHealth));
+        Assert.All(Object.FindObjectsOfType(typeof(EnemyBulletBehavior)).Cast<EnemyBulletBehavior>(), b => Assert.Equal(12, b.damage));
         Assert.NotEmpty(Object.FindObjectsOfType(typeof(EnemyBulletBehavior)));
     }
 

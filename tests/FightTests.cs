@@ -81,7 +81,7 @@ public class FightTests
         Assert.Contains("text coinText at (0, 0): 0", s[1]);
         Assert.Contains("sound Coin", s[1]);
         Assert.Contains("text coinText at (0, 0): 6", s[2]);
-        Assert.Contains("text batteryText at (0, 0): 1", s[2]);
+        Assert.Contains("text batteryText at (0, 0): 2", s[2]);
         Assert.DoesNotContain("Consumables", s[2]);
     }
 

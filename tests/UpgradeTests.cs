@@ -17,7 +17,8 @@ public class UpgradeTests
     public void AClickBuysTheNextUpgradeWhenTheBatteriesCoverItAndAHoverShowsItsDescription()
     {
         string output = Play.Run(Pistol + "press E\nhover WEAPON1\nclick WEAPON\nscreen\narrange batteries 4\n"
-            + "click WEAPON\nclick BOOTS\nclick ARMOR\nclick WEAPON\nhover WEAPON2\nscreen\nleave WEAPON2\nclick upgrade\nclick upgrade\nscreen\n", 6);
+            + "click WEAPON\nclick BOOTS\nclick ARMOR\nclick WEAPON\nhover WEAPON2\nscreen\nleave WEAPON2\nclick upgrade\nclick upgrade\nscreen\n"
+            + "arrange batteries 10\n" + Play.Times(10, "click upgrade\n") + "screen\n", 6);
         string[] screens = output.Split("> screen");
         Assert.Contains("text batteryText at (0, 0): 0", screens[1]);
         Assert.Contains("image WEAPON1 at (0, 0): emptyNode", screens[1]);
@@ -35,7 +36,8 @@ public class UpgradeTests
         Assert.Contains("image barNode1 at (0, 0): filledNode", screens[3]);
         Assert.Contains("image barNode2 at (0, 0): emptyNode", screens[3]);
         Assert.Contains("text batteryText at (0, 0): 0", screens[3]);
-        Assert.Equal(0, PlayerStats.playerStats.batteries);
+        Assert.Contains("image barNode10 at (0, 0): filledNode", screens[4]);
+        Assert.Equal(1, PlayerStats.playerStats.batteries);
     }
 
     [Fact]

@@ -81,6 +81,7 @@ public class EnemyBehavior : MonoBehaviour
 
     void OnCollisionStay2D(Collision2D collision)
     {
+        if (isWaiting) return;
         isMoving = false;
         StartCoroutine(wait());
         moveTime = 0;

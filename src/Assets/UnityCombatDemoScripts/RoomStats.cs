@@ -29,7 +29,7 @@ public class RoomStats : MonoBehaviour
     {
         if(roomStats != null)
         {
-            Destroy(roomStats);
+            Destroy(this);
             return;
         }
         roomStats = this;

@@ -13,7 +13,7 @@ public class CreateLootDrop : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int coinDrop = Random.Range(coinMin, coinMax);
+        int coinDrop = Random.Range(coinMin, coinMax + 1);
         if (gemChance > Random.Range(0.0f, 100.0f)) {
             gemDrop = true;
         }

@@ -21,7 +21,7 @@ public class FillUpgradeUI : MonoBehaviour
     public void upgrade()
     {
         print(statLevel);
-        if (PlayerStats.playerStats.batteries > 0)
+        if (PlayerStats.playerStats.batteries > 0 && statLevel < transform.childCount)
         {
             PlayerStats.playerStats.gainBatteries(-1);
             statLevel++;

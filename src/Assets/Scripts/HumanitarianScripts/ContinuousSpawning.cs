@@ -26,7 +26,7 @@ public class ContinuousSpawning : MonoBehaviour
     IEnumerator spawnMinion()
     {
         Quaternion newRand = Quaternion.identity;
-        newRand.z += Random.Range(0f, 360f);
+        newRand = Quaternion.Euler(0, 0, Random.Range(0f, 360f));
         var temp = Instantiate(toSpawn, transform.position, newRand);
         temp.GetComponent<EntityStats>().lootDrop = lootDrop;
         temp.transform.parent = transform.parent.parent;

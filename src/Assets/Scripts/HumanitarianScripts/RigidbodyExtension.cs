@@ -14,6 +14,6 @@ public static class Rigidbody2DExt
             dir.y += upwardsModifier;
             dir.Normalize();
         }
-        rb.AddForce(Mathf.Lerp(0, explosionForce, (1 - wearoff)) * dir, mode);
+        rb.AddForce(Mathf.Lerp(0, explosionForce, (1 - wearoff / explosionRadius)) * dir, mode);
     }
 }

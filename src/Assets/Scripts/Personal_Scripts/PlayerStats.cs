@@ -103,6 +103,7 @@ public class PlayerStats : MonoBehaviour
         {
             print("In Run");
             DestroyImmediate(gameObject);
+            return;
         }
         
 
@@ -113,6 +114,11 @@ public class PlayerStats : MonoBehaviour
         reloadSlider = player.transform.Find("ReloadCanvas").Find("ReloadSlider").GetComponent<Slider>();
 
         SceneManager.sceneLoaded += OnSceneLoad;
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoad;
     }
 
     void OnSceneLoad(Scene scene, LoadSceneMode mode)

@@ -489,5 +489,6 @@ public class CreepWalk : EquipmentUpgrades
             playerStats.player.GetComponent<WalkingCreepUpgrade>().creep = playerStats.upgradesHolder.GetComponent<WalkingCreepUpgrade>().creep;
         }
         playerStats.player.GetComponent<WalkingCreepUpgrade>().creep.GetComponent<CreepBehavior>().damage = addedDamage;
+        playerStats.player.GetComponent<WalkingCreepUpgrade>().creep.GetComponent<CreepBehavior>().lifespan = addedLifespan;
     }
 }

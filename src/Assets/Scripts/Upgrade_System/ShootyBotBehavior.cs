@@ -88,6 +88,7 @@ public class ShootyBotBehavior : MonoBehaviour
     
     private void OnCollisionStay2D(Collision2D collision) 
     {
+        if(isWaiting) return;
         isMoving = false;
         StartCoroutine(wait());
         moveTime = 0f;

@@ -165,30 +165,30 @@ public class Room : MonoBehaviour
             {
                 if (i % 2 == 1)
                 {
-                    GameObject tranny = Instantiate(openWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.Euler(0, 0, 90));  
-                    tranny.transform.parent = this.gameObject.transform;
-                    tranny.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
+                    GameObject wall = Instantiate(openWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.Euler(0, 0, 90));  
+                    wall.transform.parent = this.gameObject.transform;
+                    wall.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
                 }
                 if (i % 2 == 0)
                 {
-                    GameObject tranny = Instantiate(openWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.identity);
-                    tranny.transform.parent = this.gameObject.transform;
-                    tranny.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
+                    GameObject wall = Instantiate(openWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.identity);
+                    wall.transform.parent = this.gameObject.transform;
+                    wall.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
                 }
             }
             else if (wallDirs[i] == 1)
             {
                 if (i % 2 == 1)
                 {
-                    GameObject tranny = Instantiate(closeWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.Euler(0, 0, 90));
-                    tranny.transform.parent = this.gameObject.transform;
-                    tranny.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
+                    GameObject wall = Instantiate(closeWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.Euler(0, 0, 90));
+                    wall.transform.parent = this.gameObject.transform;
+                    wall.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
                 }
                 else if (i % 2 == 0)
                 {
-                    GameObject tranny = Instantiate(closeWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.identity);
-                    tranny.transform.parent = this.gameObject.transform;
-                    tranny.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
+                    GameObject wall = Instantiate(closeWalls[i], transform.position + (Vector3)sideOffsets[i], Quaternion.identity);
+                    wall.transform.parent = this.gameObject.transform;
+                    wall.transform.localScale = new Vector3(1 * roomStats.roomSize / 2, 1 * roomStats.roomSize / 2, 0);
                 }
             }
         }

@@ -21,10 +21,10 @@ public class BouncyBoiBehavior : MonoBehaviour
     {
         if (collision.tag == "PlayerHitbox")
         {
-            var teehee = PlayerStats.playerStats.player.AddComponent<PlayerPoison>();
-            teehee.length = 2;
-            teehee.tickDelay = 0.5f;
-            teehee.strength = 3;
+            var poison = PlayerStats.playerStats.player.AddComponent<PlayerPoison>();
+            poison.length = 2;
+            poison.tickDelay = 0.5f;
+            poison.strength = 3;
         }
     }
 

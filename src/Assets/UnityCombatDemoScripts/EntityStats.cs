@@ -89,7 +89,6 @@ public class EntityStats : MonoBehaviour
     {
         if (PlayerStats.playerStats.player != null)
         {
-            Vector2 playerDir = PlayerStats.playerStats.player.transform.position;
             var angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             weapon.transform.eulerAngles = direction;
             Quaternion rotation = Quaternion.AngleAxis(angle + offset, Vector3.forward);

@@ -10,7 +10,7 @@ public class BulletBehavior : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        range -= 1 * Time.deltaTime;
+        range -= Time.deltaTime;
 
         if (range < 0)
         {

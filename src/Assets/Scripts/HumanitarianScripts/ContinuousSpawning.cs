@@ -25,8 +25,7 @@ public class ContinuousSpawning : MonoBehaviour
 
     IEnumerator spawnMinion()
     {
-        Quaternion newRand = Quaternion.identity;
-        newRand = Quaternion.Euler(0, 0, Random.Range(0f, 360f));
+        Quaternion newRand = Quaternion.Euler(0, 0, Random.Range(0f, 360f));
         var temp = Instantiate(toSpawn, transform.position, newRand);
         temp.GetComponent<EntityStats>().lootDrop = lootDrop;
         temp.transform.parent = transform.parent.parent;

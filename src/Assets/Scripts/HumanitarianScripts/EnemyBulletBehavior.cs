@@ -20,7 +20,7 @@ public class EnemyBulletBehavior : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        range -= (1) * Time.deltaTime;
+        range -= Time.deltaTime;
         if(range < 0)
         {
             Destroy(gameObject);

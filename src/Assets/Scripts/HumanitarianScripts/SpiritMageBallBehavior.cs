@@ -21,7 +21,7 @@ public class SpiritMageBallBehavior : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        range -= (1) * Time.deltaTime;
+        range -= Time.deltaTime;
         if (range < 0)
         {
             Destroy(gameObject);

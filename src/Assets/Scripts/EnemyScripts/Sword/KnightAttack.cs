@@ -12,8 +12,6 @@ public class KnightAttack : MonoBehaviour
     void Start()
     {
         weapon = GetChildByTag.FindGameObjectInChildWithTag(gameObject, "Enemy Weapon");
-        _ = weaponStats.damage;
-        _ = weaponStats.fireRate;
 
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static FightTests;
 
-// Job 8: the enemies. With seed 1 the room above the start holds a grunt, a shotgunner and a mage,
+// The enemies. With seed 1 the room above the start holds a grunt, a shotgunner and a mage,
 // then a bouncy, an electric and a spawner bringing a grunt (layoutTwoWaves).
 public class EnemyTests
 {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5, 6, 7, 9 and 10: moving, the pistol, the knife, getting hurt and loot. With seed 1 the
+// Moving, the pistol, the knife, getting hurt and loot. With seed 1 the
 // room right of the start holds a grunt, a bouncy and an electric (layoutOneWave).
 public class FightTests
 {
